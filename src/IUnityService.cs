@@ -1,6 +1,6 @@
 /// <summary>
-/// Wraps the static Input and Time calls behind an interface so callers can be given another
-/// implementation.
+/// Wraps the static Input and Time calls behind an interface so callers, and code that depends on
+/// them, can be given another implementation with other values.
 /// </summary>
 public interface IUnityService
 {
