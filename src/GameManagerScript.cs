@@ -47,7 +47,7 @@ public class GameManagerScript : MonoBehaviour
         // Enemy
         spawnTimer += Time.fixedDeltaTime;
         // Delay is 4 − Score/25 seconds: score 0 gives 4 s, 25 gives 3 s, 50 gives 2 s. From score
-        // 63 upward the delay is a flat 2.5 s.
+        // 63 upward the reduction stops at 2.5, so the delay stays at 1.5 s.
         float minusSpawnTime = Score / 25f;
         if (minusSpawnTime < 2.5f) {
             if (spawnTimer > (4f - minusSpawnTime)) {
@@ -56,7 +56,7 @@ public class GameManagerScript : MonoBehaviour
             }
         }
         else {
-            if (spawnTimer > 2.5f) {
+            if (spawnTimer > (4f - 2.5f)) {
                 SpawnEnemyMain();
                 spawnTimer = 0;
             }

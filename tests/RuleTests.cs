@@ -186,6 +186,26 @@ public class RuleTests
         }
     }
 
+    [Fact]
+    public void TheSpawnDelayShrinksWithTheScoreDownTo1Point5Seconds() {
+        int Frames(int score) {
+            Game.Start().GetComponent<PlayerPickupManager>().isTesting = true;
+            GameManagerScript.AddScore(score);
+            List<int> spawns = new List<int>();
+            for (int frame = 0; spawns.Count < 3; frame++) {
+                int before = Game.Under("Enemies").Length;
+                Game.Play(1);
+                if (Game.Under("Enemies").Length > before) {
+                    spawns.Add(frame);
+                }
+            }
+            return spawns[2] - spawns[1];
+        }
+        Assert.Equal(201, Frames(0));
+        Assert.Equal(77, Frames(62));
+        Assert.Equal(76, Frames(63));
+    }
+
     sealed class Near : IEqualityComparer<(float, float)>
     {
         public bool Equals((float, float) a, (float, float) b) => Math.Abs(a.Item1 - b.Item1) < 1e-4 && Math.Abs(a.Item2 - b.Item2) < 1e-4;
