@@ -64,8 +64,8 @@ namespace UnityEngine
         // OnCollisionEnter runs once on both objects when two colliders begin to overlap.
         static void Contacts()
         {
-            var bodies = scene.Where(go => go.activeInHierarchy && go.GetComponent<SphereCollider>() != null)
-                .Select(go => (go, go.GetComponent<SphereCollider>().radius)).ToList();
+            var bodies = scene.Where(go => go.activeInHierarchy).Select(go => (go, collider: go.GetComponent<SphereCollider>()))
+                .Where(body => body.collider != null).Select(body => (body.go, body.collider.radius)).ToList();
             var now = new HashSet<(GameObject, GameObject)>();
             for (int i = 0; i < bodies.Count; i++)
                 for (int j = i + 1; j < bodies.Count; j++)
