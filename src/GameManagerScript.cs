@@ -38,10 +38,13 @@ public class GameManagerScript : MonoBehaviour
         
     }
 
-    private void FixedUpdate() {
+    private void Update() {
         if ( Input.GetKeyDown(KeyCode.Escape) ) {
             Application.Quit();
         }
+    }
+
+    private void FixedUpdate() {
         score = Score; // Visible score in inspector
 
         // Enemy

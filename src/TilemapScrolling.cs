@@ -57,9 +57,8 @@ public class TilemapScrolling : MonoBehaviour
             
             var index = UnityEngine.Random.Range(0, tilemapCollection.Length);
             Debug.Log(index);
-            // Adding spawnPosition to the upper piece also adds its z, so every new piece sits a
-            // further 10 units deeper in z.
-            InstantiateTileMaps(tilemapCollection[index].foreground, tilemapCollection[index].background, secondaryActiveBackground.transform.position + spawnPosition);
+            // Only spawnPosition's y is added to the upper piece, so every new piece keeps its z.
+            InstantiateTileMaps(tilemapCollection[index].foreground, tilemapCollection[index].background, secondaryActiveBackground.transform.position + new Vector3(0, spawnPosition.y, 0));
 
         }
     }

@@ -205,6 +205,7 @@ public class JobTests
         Assert.Equal(4, heights.Length);
         Assert.Equal(44.5f - 51.1f, heights.Min(), 2);
         Assert.Equal(89f - 51.1f, heights.Max(), 2);
+        Assert.All(Game.Under("Map"), piece => Assert.Equal(10f, piece.position.z));
     }
 
     [Fact]
