@@ -41,8 +41,8 @@ public class EnemyMainScriptableObject : ScriptableObject
                 prefabNdx = 1;
             }
             if (randInt >= 90) {
-                // The upper bound evaluates to 2 and is exclusive, so the result is 0 or 1.
-                prefabNdx = Random.Range(0, 2+1 -1);
+                // The upper bound is exclusive, so the result is 0 or 1.
+                prefabNdx = Random.Range(0, 2);
             }
         }
         else if (GameManagerScript.Score >= 25 && GameManagerScript.Score < 50) {
@@ -83,7 +83,7 @@ public class EnemyMainScriptableObject : ScriptableObject
                     enemiesSinceLastFortress = 0;
                 }
                 else {
-                    prefabNdx = Random.Range(0, 3+1 -1);
+                    prefabNdx = Random.Range(0, 3);
                     enemiesSinceLastFortress++;
                 }
             }
