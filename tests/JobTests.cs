@@ -201,11 +201,12 @@ public class JobTests
         Game.Start();
         Assert.Equal(-0.1f, Game.Under("Map")[0].position.y, 3);
         Game.Play(510);
-        float[] heights = Game.Under("Map").Select(piece => piece.position.y).ToArray();
+        Transform[] pieces = Game.Under("Map");
+        float[] heights = pieces.Select(piece => piece.position.y).ToArray();
         Assert.Equal(4, heights.Length);
         Assert.Equal(44.5f - 51.1f, heights.Min(), 2);
         Assert.Equal(89f - 51.1f, heights.Max(), 2);
-        Assert.All(Game.Under("Map"), piece => Assert.Equal(10f, piece.position.z));
+        Assert.All(pieces, piece => Assert.Equal(10f, piece.position.z));
     }
 
     [Fact]
